@@ -153,6 +153,19 @@ public class UserDefault
         return defaultValue;
     }
 
+    public string getStringForKey(string pKey, string defaultValue)
+    {
+        try
+        {
+            return getValue(pKey);
+        }
+        catch (Exception ex)
+        {
+        }
+
+        return defaultValue;
+    }
+
     public void setBoolForKey(string pKey, bool value)
     {
         setValue(pKey, Convert.ToString(value));

@@ -1,0 +1,26 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts the game from a fresh device folder, with the output captured.</summary>
+public abstract class GameTest
+{
+    protected readonly StringWriter output = new StringWriter();
+
+    protected GameTest()
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "xts-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        Directory.SetCurrentDirectory(folder);
+        Engine.output = output;
+        typeof(XTS_UserData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Engine.Boot("com.example.poetrygame");
+    }
+
+    protected static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
+}
