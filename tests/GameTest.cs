@@ -19,8 +19,22 @@ public abstract class GameTest
         Directory.SetCurrentDirectory(folder);
         Engine.output = output;
         typeof(XTS_UserData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Engine.Boot("com.example.poetrygame");
+        Host.Boot();
     }
+
+    /// <summary>Runs the commands as the host would read them; returns what they printed.</summary>
+    protected string Run(params string[] commands)
+    {
+        int start = output.GetStringBuilder().Length;
+        foreach (var command in commands)
+            Host.Execute(command);
+        return output.ToString().Substring(start);
+    }
+
+    /// <summary>From the start, past the privacy notice, to the hub.</summary>
+    protected void Hub() => Run("wait 6", "click ReadMe", "wait 0.1");
+
+    protected static T Get<T>(string name) => Engine.Find(name).GetComponent<T>();
 
     protected static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
 }

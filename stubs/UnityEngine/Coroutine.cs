@@ -51,7 +51,17 @@ namespace UnityEngine
             {
                 waitingOn = null;
                 var top = stack.Peek();
-                bool more = top.MoveNext();
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch (System.Exception e)
+                {
+                    Engine.LogException(e);
+                    done = true;
+                    break;
+                }
                 if (done || owner.destroyed)
                     break;
                 if (!more)

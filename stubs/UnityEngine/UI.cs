@@ -53,7 +53,7 @@ namespace UnityEngine.UI
         public Sprite sprite;
 
         internal override string Describe() =>
-            $"image{(sprite ? " " + sprite.name : "")}{(fillAmount < 1 ? $" fill {fillAmount:0.##}" : "")}{(color.a < 1 ? $" alpha {color.a:0.##}" : "")}{(enabled ? "" : " disabled")}";
+            $"image{(sprite ? " " + sprite.name : "")} fill {fillAmount:0.##}{(color.a < 1 ? $" alpha {color.a:0.##}" : "")}{(enabled ? "" : " disabled")}";
     }
 
     public class Button : Behaviour
