@@ -81,7 +81,10 @@ public static class Host
         return !Engine.quitRequested;
     }
 
-    static GameObject Find(string name) => Engine.Find(name) ?? throw new ArgumentException("no active object " + name);
+    /// <summary>An object by its name; an app item of the more-apps panel by its package.</summary>
+    static GameObject Find(string name) =>
+        Engine.Find(name) ?? Engine.Find(go => go.GetComponent<Extend_ScrollViewAppsItem>()?.app.packageName == name)
+        ?? throw new ArgumentException("no active object " + name);
 
     static Vector2 Position(string name) => Find(name).transform.position;
 }

@@ -99,5 +99,7 @@ public static partial class Scenes
             (p.targetPosition, p.time, p.playOnStart) = (V(-1, 1), 1, true);
             p.onMoveFinished.AddListener(() => Debug.Log("Leaf landed"));
         });
+        MoreApps();
+        Contact();
     }
 }

@@ -55,6 +55,7 @@ namespace UnityEngine
         {
             var copy = new GameObject((Transform)null) { name = name, tag = tag, active = active };
             map[this] = copy;
+            Engine.objects.Add(copy);
             foreach (var c in components)
             {
                 var clone = c.Copy();
@@ -64,7 +65,6 @@ namespace UnityEngine
             copy.transform = (Transform)map[transform];
             foreach (var child in transform.children)
                 child.gameObject.CloneTree(map);
-            Engine.objects.Add(copy);
             return copy;
         }
 
