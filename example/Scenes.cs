@@ -10,8 +10,8 @@ public static partial class Scenes
         Engine.scenes["Load"] = Load;
         Engine.scenes["XTS_Select"] = Select;
         Engine.scenes["XTS_Shop"] = Shell;
-        Engine.scenes["XTS_School"] = Shell;
         Engine.scenes["XTS_Room"] = Shell;
+        RegisterSchool();
     }
 
     static void Shell()
@@ -34,6 +34,15 @@ public static partial class Scenes
         Button("ReadMe", 5, -3, home.onClickReadMe);
     }
 
+    /// <summary>The dog of the hub and the poems.</summary>
+    static XTS_Dog HubDog(float x, float y) => Make("Dog", x, y).Collider(2, 2).Add<XTS_Dog>(d =>
+    {
+        d.dragonbone = d.gameObject.Armature();
+        d.idleAnims = new[] { "idle", "look" };
+        d.interactAnims = new[] { "happy", "jump" };
+        d.talkAnims = new[] { "talk" };
+    });
+
     /// <summary>The hub.</summary>
     static void Select()
     {
@@ -44,13 +53,7 @@ public static partial class Scenes
             m.audioBGM = Clip("bgm", 30);
         });
         Make("GameQuit").Add<GameQuit>(q => q.imageTip = Make("QuitTip").Add<Image>(i => i.color = new Color(1, 1, 1, 0)));
-        var dog = Make("Dog", -4, -1.5f).Collider(2, 2).Add<XTS_Dog>(d =>
-        {
-            d.dragonbone = d.gameObject.Armature();
-            d.idleAnims = new[] { "idle", "look" };
-            d.interactAnims = new[] { "happy", "jump" };
-            d.talkAnims = new[] { "talk" };
-        });
+        var dog = HubDog(-4, -1.5f);
         var shop = Jump("Shop", 3.5f, 2, "XTS_Shop").GetComponent<Button>();
         var school = Jump("School", 3.5f, 0, "XTS_School").GetComponent<Button>();
         var room = Jump("Room", 3.5f, -2, "XTS_Room").GetComponent<Button>();

@@ -18,7 +18,9 @@ public abstract class GameTest
         Directory.CreateDirectory(folder);
         Directory.SetCurrentDirectory(folder);
         Engine.output = output;
+        // A new run of the program starts with no saved data read and the poem list on its first page.
         typeof(XTS_UserData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(XTS_ScrollGroup).GetField("p", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         Host.Boot();
     }
 
