@@ -9,15 +9,9 @@ public static partial class Scenes
     {
         Engine.scenes["Load"] = Load;
         Engine.scenes["XTS_Select"] = Select;
-        Engine.scenes["XTS_Shop"] = Shell;
-        Engine.scenes["XTS_Room"] = Shell;
+        Engine.scenes["XTS_Shop"] = Shop;
+        Engine.scenes["XTS_Room"] = Room;
         RegisterSchool();
-    }
-
-    static void Shell()
-    {
-        Camera();
-        Jump("Back", -5.5f, 3, "XTS_Select", true);
     }
 
     static void Load()
