@@ -31,8 +31,6 @@ namespace UnityEngine
             changed?.Invoke(name, value);
         }
 
-        public bool GetBool(string name) => bools.TryGetValue(name, out var value) && value;
-
         public void SetTrigger(string name)
         {
             Engine.Print($"animator {gameObject.name} trigger {name}");

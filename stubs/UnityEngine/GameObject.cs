@@ -14,7 +14,6 @@ namespace UnityEngine
         bool active = true;
 
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
