@@ -19,7 +19,7 @@ public abstract class GameTest
         Directory.SetCurrentDirectory(folder);
         Engine.output = output;
         // A new run of the program starts with no saved data read and the poem list on its first page.
-        typeof(XTS_UserData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ForgetSavedData();
         typeof(XTS_ScrollGroup).GetField("p", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         Host.Boot();
     }
@@ -35,6 +35,10 @@ public abstract class GameTest
 
     /// <summary>From the start, past the privacy notice, to the hub.</summary>
     protected void Hub() => Run("wait 6", "click ReadMe", "wait 0.1");
+
+    /// <summary>Drops the loaded progress, so the next access reads the saved file as a new run would.</summary>
+    protected static void ForgetSavedData() =>
+        typeof(XTS_UserData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
     protected static T Get<T>(string name) => Engine.Find(name).GetComponent<T>();
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -85,7 +84,7 @@ public class SchoolTests : GameTest
         shown = Run($"drag Pen {2 * right - 2} -1", "wait 6.5");
         Assert.Matches("Teacher plays nod x1(.*\n)*sound pass", shown);
         Assert.Equal(string.Empty, XTS_UserData.GetInstance().currentPoetry);
-        typeof(XTS_UserData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ForgetSavedData();
         Assert.Equal(1, XTS_UserData.GetInstance().data.items.scroll);
         Run("click WinScroll", "wait 1.5");
         Assert.NotNull(Engine.Find("PoemList"));

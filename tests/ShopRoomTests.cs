@@ -1,4 +1,3 @@
-using System.Reflection;
 using DragonBones;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,7 +7,7 @@ public class ShopRoomTests : GameTest
 {
     static XTS_UserData.Data Saved()
     {
-        typeof(XTS_UserData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ForgetSavedData();
         return XTS_UserData.GetInstance().data;
     }
 

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,7 +15,7 @@ public class UserDataTests : GameTest
         XTS_UserData.GetInstance().SaveData();
         Assert.True(File.Exists(Application.persistentDataPath + "/xts/xts_usr.d"));
 
-        typeof(XTS_UserData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ForgetSavedData();
         Assert.Equal((12, 2), (XTS_UserData.GetInstance().data.items.money, XTS_UserData.GetInstance().data.clothDataGirl.cloth));
     }
 
