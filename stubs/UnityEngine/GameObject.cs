@@ -10,7 +10,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         internal readonly List<Component> components = new List<Component>();
         internal bool dontDestroyOnLoad;
-        internal bool isPrefab;
         bool active = true;
 
         public Transform transform { get; private set; }
@@ -47,8 +46,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
 
-        public static GameObject Find(string name) =>
-            Engine.objects.Find(go => go.name == name && go.activeInHierarchy && !go.isPrefab);
+        public static GameObject Find(string name) => Engine.Find(go => go.name == name);
 
         internal GameObject CloneTree(Dictionary<Object, Object> map)
         {
