@@ -54,8 +54,12 @@ public static partial class Scenes
         Make("Guide").Add<XTS_Guide>(g =>
         {
             g.dog = dog;
-            (g.audioShop, g.audioSchool, g.audioRoom) = (Clip("guide_shop", 2), Clip("guide_school", 2), Clip("guide_room", 2));
-            (g.buttonShop, g.buttonSchool, g.buttonRoom) = (shop, school, room);
+            g.audioShop = Clip("guide_shop", 2);
+            g.audioSchool = Clip("guide_school", 2);
+            g.audioRoom = Clip("guide_room", 2);
+            g.buttonShop = shop;
+            g.buttonSchool = school;
+            g.buttonRoom = room;
             g.particleGuide = Particle("GuideParticle");
         });
         Make("Bear", 0, -2).Collider(1.5f, 1.5f).Add<XTS_BearCtl>(b =>
@@ -88,12 +92,17 @@ public static partial class Scenes
         });
         Make("Cloud", 0, 0, Make("Sky", -2, 3)).Add<IMoveTo>(m =>
         {
-            (m.mode, m.targetPosition, m.time, m.playOnStart) = (IMoveTo.Mode.Local, V(2, 0), 2, true);
+            m.mode = IMoveTo.Mode.Local;
+            m.targetPosition = V(2, 0);
+            m.time = 2;
+            m.playOnStart = true;
             m.onMoveFinished.AddListener(() => Debug.Log("Cloud arrived"));
         });
         Make("Leaf", -3, 1).Add<IParabolicTo>(p =>
         {
-            (p.targetPosition, p.time, p.playOnStart) = (V(-1, 1), 1, true);
+            p.targetPosition = V(-1, 1);
+            p.time = 1;
+            p.playOnStart = true;
             p.onMoveFinished.AddListener(() => Debug.Log("Leaf landed"));
         });
         MoreApps();

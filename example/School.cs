@@ -54,7 +54,8 @@ public static partial class Scenes
         list.Add<XTS_ScrollGroup>(g =>
         {
             g.positions = new[] { V(-3, 0), V(0, 0), V(3, 0) };
-            (g.leftStartPos, g.rightStartPos) = (V(-9, 0), V(9, 0));
+            g.leftStartPos = V(-9, 0);
+            g.rightStartPos = V(9, 0);
             g.transformToggles = Make("PoemToggles", 0, -2.5f).transform;
             g.toggle = Engine.Prefab(Make("PoemToggle")).Add<Toggle>().gameObject;
             g.audioChange = Clip("slide", 0.2f);
@@ -69,7 +70,11 @@ public static partial class Scenes
         teacher.Add<XTS_TeacherCtl>(t =>
         {
             t.dragonbone = teacher.Armature();
-            (t.talkHappy, t.talkSerious, t.stand, t.nod, t.scroll) = ("talk_happy", "talk_serious", "stand", "nod", "scroll");
+            t.talkHappy = "talk_happy";
+            t.talkSerious = "talk_serious";
+            t.stand = "stand";
+            t.nod = "nod";
+            t.scroll = "scroll";
             t.audioWelcome = Clip("welcome", 2);
         });
         var counter = Text("ScrollCount", 5.5f, 3);
@@ -83,10 +88,15 @@ public static partial class Scenes
         testCtl.textScrollCtl = counter.GetComponent<XTS_ScrollTextCtl>();
         testCtl.particleSys = Particle("WinParticle", 0, 1);
         testCtl.particleFly = Particle("FlyParticle");
-        (testCtl.particleStartPos, testCtl.particleEndPos) = (V(0, 1), V(5.5f, 3));
-        (testCtl.audioPass, testCtl.audioFail, testCtl.audioTalk) = (Clip("pass", 2), Clip("fail", 2), Clip("test_intro", 2));
-        (testCtl.audioAppear, testCtl.audioClick, testCtl.audioRight, testCtl.audioError) =
-            (Clip("appear", 0.5f), Clip("click", 0.3f), Clip("right", 0.5f), Clip("wrong", 0.5f));
+        testCtl.particleStartPos = V(0, 1);
+        testCtl.particleEndPos = V(5.5f, 3);
+        testCtl.audioPass = Clip("pass", 2);
+        testCtl.audioFail = Clip("fail", 2);
+        testCtl.audioTalk = Clip("test_intro", 2);
+        testCtl.audioAppear = Clip("appear", 0.5f);
+        testCtl.audioClick = Clip("click", 0.3f);
+        testCtl.audioRight = Clip("right", 0.5f);
+        testCtl.audioError = Clip("wrong", 0.5f);
     }
 
     /// <summary>A poem: the dog introduces the scroll, which opens and recites the poem.</summary>
@@ -101,8 +111,14 @@ public static partial class Scenes
         var scrollCtl = scroll.Add<XTS_ScrollCtl>(s =>
         {
             s.dragonbone = scroll.Armature();
-            (s.openPos, s.recievePos, s.angle, s.time, s.poetryName) = (V(0, 0.5f), V(5, 3), 0, 1, poem);
-            (s.audioPoetry, s.audioGet, s.audioSource) = (Clip("recite_" + poem, 3), Clip("get", 0.5f), scroll.Add<AudioSource>());
+            s.openPos = V(0, 0.5f);
+            s.recievePos = V(5, 3);
+            s.angle = 0;
+            s.time = 1;
+            s.poetryName = poem;
+            s.audioPoetry = Clip("recite_" + poem, 3);
+            s.audioGet = Clip("get", 0.5f);
+            s.audioSource = scroll.Add<AudioSource>();
             s.buttonRedo = Button("Redo", -2, -3, null).gameObject;
             s.buttonRecieve = Button("Recieve", 2, -3, null).gameObject;
         });
@@ -112,8 +128,13 @@ public static partial class Scenes
         scrollCtl.buttonRecieve.SetActive(false);
         var logic = Make("Poetry").Add<XTS_PoetryLogic>(l =>
         {
-            (l.dog, l.scroll, l.particleSys) = (dog, scrollCtl, Particle("ScrollParticle", -2, -2));
-            (l.audioIntro, l.audioAsk, l.audioAppear, l.audioClick) = (Clip("intro_" + poem, 2), Clip("ask", 2), Clip("appear", 0.5f), Clip("click", 0.3f));
+            l.dog = dog;
+            l.scroll = scrollCtl;
+            l.particleSys = Particle("ScrollParticle", -2, -2);
+            l.audioIntro = Clip("intro_" + poem, 2);
+            l.audioAsk = Clip("ask", 2);
+            l.audioAppear = Clip("appear", 0.5f);
+            l.audioClick = Clip("click", 0.3f);
         });
         var button = scroll.Add<Button>();
         button.onClick.AddListener(scrollCtl.Play);

@@ -20,7 +20,10 @@ public static partial class Scenes
         {
             m.gameObject.Add<AudioSource>();
             m.gameObject.Armature();
-            (m.audioAsk, m.audioNoScroll, m.audioDealDone, m.audioClick) = (Clip("merchant_hello", 2), Clip("no_scroll", 2), Clip("thanks", 2), Clip("click", 0.3f));
+            m.audioAsk = Clip("merchant_hello", 2);
+            m.audioNoScroll = Clip("no_scroll", 2);
+            m.audioDealDone = Clip("thanks", 2);
+            m.audioClick = Clip("click", 0.3f);
         });
         merchant.GetComponent<Button>().onClick.AddListener(merchant.Click);
         var panel = Make("SalePanel", 0, -8);
@@ -35,8 +38,11 @@ public static partial class Scenes
             s.merChantCtl = merchant;
             s.buttonSale = Button("Sale", 0, -1, s.Sale, panel).gameObject;
             Button("SaleClose", 2, 1.5f, s.Close, panel);
-            (s.particleSys, s.particleFly) = (Particle("SaleParticle"), Particle("CoinParticle"));
-            (s.particleStartPos, s.particleEndPos, s.audioSale) = (V(0, 0.5f), V(5.5f, 3), Clip("sale", 1));
+            s.particleSys = Particle("SaleParticle");
+            s.particleFly = Particle("CoinParticle");
+            s.particleStartPos = V(0, 0.5f);
+            s.particleEndPos = V(5.5f, 3);
+            s.audioSale = Clip("sale", 1);
         });
     }
 
@@ -57,8 +63,10 @@ public static partial class Scenes
             Make(slots[i], 0, 1.8f - 0.9f * i, parent);
         role.Add<XTS_DressCtl>(d =>
         {
-            (d.DragonBoneName, d.armatureName) = (sex.ToString(), sex.ToString());
-            (d.particleChange, d.audioChange) = (Particle("ChangeParticle"), Clip("dress", 0.5f));
+            d.DragonBoneName = sex.ToString();
+            d.armatureName = sex.ToString();
+            d.particleChange = Particle("ChangeParticle");
+            d.audioChange = Clip("dress", 0.5f);
         });
         role.Add<XTS_RoleAnimationCtl>();
         return role;
@@ -75,15 +83,19 @@ public static partial class Scenes
         var buy = Make("Buy", 0, 8);
         buy.Add<XTS_BuyClothesCtl>(b =>
         {
-            (b.maskSprite, b.maskImage) = (Make("BuyMaskSprite", active: false), Make("BuyMaskImage", active: false));
-            (b.destPosition, b.time) = (V(0, 0), 1);
+            b.maskSprite = Make("BuyMaskSprite", active: false);
+            b.maskImage = Make("BuyMaskImage", active: false);
+            b.destPosition = V(0, 0);
+            b.time = 1;
             b.saleMoney = Counter<XTS_SaleMoneyCtl>("BuyPrice", 0, 0.5f, (c, t) => c.textMoney = t, buy).gameObject;
             b.moneyTextCtl = coins;
             b.noMoneyTip = Make("NoMoneyTip", 0, -0.3f, buy, active: false);
             b.audioNoMuchMoney = Clip("no_money", 1);
             b.buttonOk = Button("BuyOk", 1, -1, b.Sale, buy);
             Button("BuyClose", 2, 1.5f, b.Close, buy);
-            (b.particleSysGuide, b.particleSysUnlock, b.auiosUnlock) = (Particle("BuyParticle"), Particle("UnlockParticle"), Clip("unlock", 1));
+            b.particleSysGuide = Particle("BuyParticle");
+            b.particleSysUnlock = Particle("UnlockParticle");
+            b.auiosUnlock = Clip("unlock", 1);
         });
 
         var panels = new GameObject[2];
@@ -97,8 +109,12 @@ public static partial class Scenes
                 {
                     var name = $"{sex}_{(XTS_ItemCtl.Location)location}_{index}";
                     var item = Button(name, -1 + 1.2f * index, 2 - location, null, panel).gameObject.Add<XTS_ItemCtl>();
-                    (item.sex, item.location, item.index, item.cost) = (sex, (XTS_ItemCtl.Location)location, index, index < 2 ? 0 : 5);
-                    (item.texture, item.role) = (new Texture2D(64, 64) { name = name }, sex == XTS_ItemCtl.Sex.Boy ? boy : girl);
+                    item.sex = sex;
+                    item.location = (XTS_ItemCtl.Location)location;
+                    item.index = index;
+                    item.cost = index < 2 ? 0 : 5;
+                    item.texture = new Texture2D(64, 64) { name = name };
+                    item.role = sex == XTS_ItemCtl.Sex.Boy ? boy : girl;
                     item.iconLock = Make("Lock", 0.4f, 0.4f, item.gameObject);
                     item.GetComponent<Button>().onClick.AddListener(item.OnClick);
                     items.Add(item.gameObject);
@@ -108,14 +124,22 @@ public static partial class Scenes
         Make("ClothPanel").Add<XTS_ClothPanelCtl>(c =>
         {
             c.gameObject.Add<AudioSource>();
-            (c.panelClothesBoy, c.panelClothesGirl, c.Boy, c.Girl) = (panels[0], panels[1], boy, girl);
-            (c.audioPraises, c.audioTip) = (new[] { Clip("praise_great", 1), Clip("praise_nice", 1) }, Clip("choose_tip", 1));
+            c.panelClothesBoy = panels[0];
+            c.panelClothesGirl = panels[1];
+            c.Boy = boy;
+            c.Girl = girl;
+            c.audioPraises = new[] { Clip("praise_great", 1), Clip("praise_nice", 1) };
+            c.audioTip = Clip("choose_tip", 1);
         });
 
         var chooser = Make("ChoosePanel", 0, 0);
         var choose = Make("RoleChoose").Add<XTS_RoleChooseCtl>(r =>
         {
-            (r.animator, r.clothInit, r.Boy, r.Girl, r.audioClip) = (chooser.Add<Animator>(), clothInit, boy, girl, Clip("choose_role", 1));
+            r.animator = chooser.Add<Animator>();
+            r.clothInit = clothInit;
+            r.Boy = boy;
+            r.Girl = girl;
+            r.audioClip = Clip("choose_role", 1);
         });
         Button("ChooseBoy", -2, 0, choose.ButtonBoyClick, chooser);
         Button("ChooseGirl", 2, 0, choose.ButtonGirlClick, chooser);

@@ -14,7 +14,9 @@ public class ShopRoomTests : GameTest
     void Enter(string scene, int sex = 0, int money = 0, int scrolls = 0)
     {
         var data = XTS_UserData.GetInstance();
-        (data.data.Sex, data.data.items.money, data.data.items.scroll) = (sex, money, scrolls);
+        data.data.Sex = sex;
+        data.data.items.money = money;
+        data.data.items.scroll = scrolls;
         Engine.LoadScene(scene);
         Run("wait 0.1");
     }
