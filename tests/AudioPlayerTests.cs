@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Build;
 
 public class AudioPlayerTests : GameTest
 {

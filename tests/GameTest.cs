@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in is one static world, so the tests run one at a time.
@@ -42,5 +44,10 @@ public abstract class GameTest
 
     protected static T Get<T>(string name) => Engine.Find(name).GetComponent<T>();
 
-    protected static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
+    /// <summary>The page whose toggle is on, among the children of the named toggle group.</summary>
+    protected static int PageOn(string toggleGroup)
+    {
+        var toggles = Engine.Find(toggleGroup).transform;
+        return Enumerable.Range(0, toggles.childCount).Single(i => toggles.GetChild(i).GetComponent<Toggle>().isOn);
+    }
 }

@@ -8,12 +8,6 @@ public class MoreAppsTests : GameTest
     static Extend_ScrollViewAppsItem Item(string package) =>
         Engine.Find(go => go.GetComponent<Extend_ScrollViewAppsItem>()?.app.packageName == package)?.GetComponent<Extend_ScrollViewAppsItem>();
 
-    static int PageOn()
-    {
-        var toggles = Engine.Find("Toggles").transform;
-        return Enumerable.Range(0, toggles.childCount).Single(i => toggles.GetChild(i).GetComponent<Toggle>().isOn);
-    }
-
     [Fact]
     public void PanelListsTheOtherAppsAndPagesWithItsToggles()
     {
@@ -23,18 +17,18 @@ public class MoreAppsTests : GameTest
         Assert.Equal(7, Engine.Find("Content").transform.childCount);
         Assert.All(Enumerable.Range(1, 7), i => Assert.Equal(64, Item("com.example.app" + i).imageIcon.sprite.texture.width));
         Assert.Null(Item(Host.Identifier));
-        Assert.Equal((3, 0), (Engine.Find("Toggles").transform.childCount, PageOn()));
+        Assert.Equal((3, 0), (Engine.Find("Toggles").transform.childCount, PageOn("Toggles")));
 
         var shown = Run("tap FlyDog");
         Assert.Matches("sound flydog_(hello|apps)", shown);
         Assert.Contains("animator AppsPanel Show = True", shown);
         Run("click Next", "wait 0.6");
-        Assert.Equal(1, PageOn());
+        Assert.Equal(1, PageOn("Toggles"));
         Assert.Equal(0.75f, Get<ScrollRect>("Apps").horizontalNormalizedPosition, 2);
         Run("click Next", "wait 0.6");
-        Assert.Equal(2, PageOn());
+        Assert.Equal(2, PageOn("Toggles"));
         Run("click Next", "wait 0.6", "click Previous", "wait 0.6");
-        Assert.Equal(1, PageOn());
+        Assert.Equal(1, PageOn("Toggles"));
         Assert.Contains("animator AppsPanel Show = False", Run("click Close"));
     }
 

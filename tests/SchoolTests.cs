@@ -8,12 +8,6 @@ public class SchoolTests : GameTest
 {
     static string[] PoemsShown() => Scenes.Poems.Where(poem => Engine.Find(poem) != null).ToArray();
 
-    static int PageOn()
-    {
-        var toggles = Engine.Find("PoemToggles").transform;
-        return Enumerable.Range(0, toggles.childCount).Single(i => toggles.GetChild(i).GetComponent<Toggle>().isOn);
-    }
-
     XTS_ToggleCheck StartTest()
     {
         XTS_UserData.GetInstance().currentPoetry = "Moon";
@@ -51,21 +45,21 @@ public class SchoolTests : GameTest
         var shown = Run("wait 2");
         Assert.Contains("sound welcome", shown);
         Assert.Equal(new[] { "Spring", "Moon", "River" }, PoemsShown());
-        Assert.Equal((2, 0), (Engine.Find("PoemToggles").transform.childCount, PageOn()));
+        Assert.Equal((2, 0), (Engine.Find("PoemToggles").transform.childCount, PageOn("PoemToggles")));
         Run("drag PoemList 3 0", "wait 3.1");
         Assert.Equal(3, PoemsShown().Length);
         Run("drag PoemList -3 0", "wait 3.1");
         Assert.Equal(new[] { "Geese" }, PoemsShown());
-        Assert.Equal(1, PageOn());
+        Assert.Equal(1, PageOn("PoemToggles"));
         Run("drag PoemList -3 0", "wait 3.1");
         Assert.Equal(new[] { "Geese" }, PoemsShown());
         Engine.LoadScene("XTS_School");
         Run("wait 2");
         Assert.Equal(new[] { "Geese" }, PoemsShown());
-        Assert.Equal(1, PageOn());
+        Assert.Equal(1, PageOn("PoemToggles"));
         Run("drag PoemList 3 0", "wait 3.1");
         Assert.Equal(new[] { "Spring", "Moon", "River" }, PoemsShown());
-        Assert.Equal(0, PageOn());
+        Assert.Equal(0, PageOn("PoemToggles"));
     }
 
     [Fact]
