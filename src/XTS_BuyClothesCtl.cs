@@ -69,6 +69,8 @@ public class XTS_BuyClothesCtl : MonoBehaviour
             yield return new WaitForSeconds(2.0f);
             isMoving = false;
             this.Close();
+            // The close slide now holds isMoving, so the flag is not cleared below.
+            yield break;
         }
         else
         {
@@ -125,7 +127,7 @@ public class XTS_BuyClothesCtl : MonoBehaviour
     // sale
     public IEnumerator _Sale()
     {
-        if (isBuying)
+        if (isBuying || isMoving)
         {
             yield break;
         }

@@ -42,9 +42,9 @@ public class XTS_Interact_DB : MonoBehaviour {
         float timer = 0.0f;
         while (true)
         {
-            // A new idle animation is only started once the current one has stopped, so a passed
-            // timer alone starts nothing.
-            if (timer > timeDelay || !dragonbone.animation.isPlaying)
+            // A new idle animation is only started once the current one has stopped and the
+            // delay has passed.
+            if (timer > timeDelay && !dragonbone.animation.isPlaying)
             {
                 if (!dragonbone.animation.isPlaying && normalAnims.Length > 0)
                 {

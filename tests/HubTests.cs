@@ -100,6 +100,8 @@ public class HubTests : GameTest
         Assert.Contains("sound flower_click", shown);
         Assert.Contains("Bird plays fly x1", shown);
         Assert.Contains("sound bird_click", shown);
+        // Idles wait their delay (8 s at least) after the click animation ends.
+        Assert.DoesNotContain("Bird plays sing", Run("wait 5"));
         var angle = Engine.Find("Lantern").transform.eulerAngles.z;
         Run("wait 0.5");
         Assert.NotEqual(angle, Engine.Find("Lantern").transform.eulerAngles.z);

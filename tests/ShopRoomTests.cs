@@ -113,7 +113,8 @@ public class ShopRoomTests : GameTest
         Assert.Equal("5", Get<Text>("BuyPrice").text);
         Assert.NotNull(Engine.Find("NoMoneyTip"));
         Assert.Contains("sound no_money", shown);
-        Run("wait 2.1");
+        // A click while the panel slides back is dropped.
+        Run("wait 1.5", "click Boy_head_2", "wait 1.1");
         Assert.Equal(new Vector2(0, 8), (Vector2)Engine.Find("Buy").transform.position);
         Assert.True(Engine.Find("Boy_head_2").transform.Find("Lock").gameObject.activeSelf);
     }
@@ -134,6 +135,9 @@ public class ShopRoomTests : GameTest
         Assert.Equal("20", Get<Text>("Coins").text);
         Run("click Boy_head_2");
         Assert.Equal("Boy_head_2", SlotTexture("Boy", "cap0").name);
+        // BuyOk while the next item's panel is still sliding in buys nothing.
+        Run("click Boy_cloth_2", "wait 0.5", "click BuyOk", "wait 0.7");
+        Assert.Equal((20, 3), (XTS_UserData.GetInstance().data.items.money, XTS_UserData.GetInstance().data.clothDataBoy.lockCloth));
     }
 
     [Fact]
