@@ -28,10 +28,13 @@ public class Extend_AppsConfig
         if(request.isNetworkError){
             Debug.Log("---------GetAppsConfig2 Error---------");
         }
-        // Parsing runs even after a network error, so a failed read can throw here.
-        appsConfig = new XmlDocument();
+        // Parsing runs even after a network error, so a failed read can throw here; the cache is
+        // set only once the text has parsed, so a later call reads the config again.
+        XmlDocument config = new XmlDocument();
         Debug.Log(request.downloadHandler.text);
-        appsConfig.InnerXml = request.downloadHandler.text;
+        config.InnerXml = request.downloadHandler.text;
+        appsConfig = config;
+        request.Dispose();
         Debug.Log("---------GetAppsConfig3---------");
     }
 

@@ -77,8 +77,13 @@ public class Extend_ScrollViewAppsItem : MonoBehaviour {
 
         yield return request.Send();
 
-        // No check is made on the request result before the texture is read.
-        Texture2D textureLoaded = DownloadHandlerTexture.GetContent(request);
+        // A failed read leaves the item with its default image.
+        Texture2D textureLoaded = request.isNetworkError ? null : DownloadHandlerTexture.GetContent(request);
+        request.Dispose();
+        if (textureLoaded == null)
+        {
+            yield break;
+        }
         // 异步处理图片完成后, 把处理完的图片贴在 UI 上
 
         Sprite newSprite = Sprite.Create(textureLoaded, new Rect(0, 0, textureLoaded.width, textureLoaded.height), new Vector2(0.5f, 0.5f));

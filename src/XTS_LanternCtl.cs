@@ -46,6 +46,7 @@ public class XTS_LanternCtl : MonoBehaviour
                 timer += Time.deltaTime;
                 yield return null;
             }
+            gameObject.transform.eulerAngles = destRotation;
             range = -range;
             times++;
             yield return null;

@@ -113,15 +113,17 @@ public class XTS_ScrollCtl :MonoBehaviour
         float timer = 0.0f;
         float orgAngel = this.dragonbone.transform.eulerAngles.z;
         Vector3 eulerAngles = Vector3.zero;
-        // Unity returns eulerAngles.z in the 0 to 360 range, so a negative angle never matches and
-        // the loop keeps running.
-        while (this.dragonbone.transform.eulerAngles.z != angel)
+        // Unity returns eulerAngles.z in the 0 to 360 range, so the loop runs on the timer, not on
+        // the angle read back, and then sets the goal.
+        while (timer / this.time < 1f)
         {
             eulerAngles.z = Mathf.Lerp(orgAngel, angel, timer/this.time);
             this.dragonbone.transform.eulerAngles = eulerAngles;
             timer += Time.deltaTime;
             yield return null;
         }
+        eulerAngles.z = angel;
+        this.dragonbone.transform.eulerAngles = eulerAngles;
     }
 
     private IEnumerator _Scale(Vector2 scale)

@@ -7,7 +7,7 @@ public class XTS_Touch : MonoBehaviour {
     public string pickedTag = "Picked";
     public AudioClip clickAudio;
     public ParticleSystem clickParticle;
-    private Vector2 lastMousePos;
+    private Vector2? lastMousePos;
     private Vector2 mouseOffset;
     private GameObject gameObjTouched;
     private AudioSource audioSource;
@@ -39,18 +39,16 @@ public class XTS_Touch : MonoBehaviour {
     void OnTouchRelease(Vector2 mousePos) {
         touching = false;
         gameObjTouched = null;
-        // Zero means no previous position, so the first move after a touch only records the
+        // Null means no previous position, so the first move after a touch only records the
         // pointer and moves nothing.
-        lastMousePos = Vector2.zero;
+        lastMousePos = null;
     }
 
     void OnTouchMove(Vector2 mousePos) {
-        // A real drag that passes through world origin (0,0) is treated as a fresh start, and that
-        // frame's offset is lost.
-        if(lastMousePos == Vector2.zero) {
+        if(lastMousePos == null) {
             lastMousePos = (Vector2)Camera.main.ScreenToWorldPoint(mousePos);
         } else {
-            mouseOffset = (Vector2)Camera.main.ScreenToWorldPoint(mousePos) - lastMousePos;
+            mouseOffset = (Vector2)Camera.main.ScreenToWorldPoint(mousePos) - lastMousePos.Value;
             lastMousePos = (Vector2)Camera.main.ScreenToWorldPoint(mousePos);
             if (touching && gameObjTouched != null) {
                 // Moves the object by the pointer's world-space change, keeping the grab point

@@ -41,6 +41,12 @@ namespace UnityEngine.Networking
                 isNetworkError = true;
             return new AsyncOperation { isDone = true, progress = 1 };
         }
+
+        /// <summary>Releases the downloaded data.</summary>
+        public void Dispose()
+        {
+            downloadHandler = null;
+        }
     }
 
     public static class UnityWebRequestTexture
