@@ -100,7 +100,7 @@ public class HubTests : GameTest
         Assert.Contains("sound flower_click", shown);
         Assert.Contains("Bird plays fly x1", shown);
         Assert.Contains("sound bird_click", shown);
-        // Idles wait their delay (8 s at least) after the click animation ends.
+        // The next idle waits its random delay (8 s at least) from the last idle's start, a tap or not.
         Assert.DoesNotContain("Bird plays sing", Run("wait 5"));
         var angle = Engine.Find("Lantern").transform.eulerAngles.z;
         Run("wait 0.5");
