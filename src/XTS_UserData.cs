@@ -43,7 +43,7 @@ public class XTS_UserData {
     }
 
     private static XTS_UserData instance = null;
-    public XTS_UserData.Data data;
+    public Data data;
 
     public string currentPoetry = string.Empty;
 
@@ -51,22 +51,19 @@ public class XTS_UserData {
         if (instance == null) {
             instance = new XTS_UserData();
         }
-        else {
-            return instance;
-        }
         return instance;
     }
 
     public void SaveData() {
         // Nothing is written until SaveData is called, so counters changed elsewhere are lost
         // without it.
-        IFile.Save(Application.persistentDataPath+"/xts/xts_usr.d", data);
+        IFile.Save(Application.persistentDataPath + dirName + fileName, data);
     }
 
     public bool LoadData() {
         object obj = null;
         try {
-            obj = IFile.Load(Application.persistentDataPath+"/xts/xts_usr.d");
+            obj = IFile.Load(Application.persistentDataPath + dirName + fileName);
         } catch {
             return false;
         }
@@ -74,7 +71,7 @@ public class XTS_UserData {
             return false;
         }
         // Throws if the file holds an object of a different type.
-        data = (XTS_UserData.Data)obj;
+        data = (Data)obj;
         return true;
     }
 
@@ -100,8 +97,8 @@ public class XTS_UserData {
     [System.Serializable]
     public struct Data {
         public int Sex;
-        public XTS_UserData.ClothData clothDataBoy;
-        public XTS_UserData.ClothData clothDataGirl;
-        public XTS_UserData.Items items;
+        public ClothData clothDataBoy;
+        public ClothData clothDataGirl;
+        public Items items;
     }
 }
