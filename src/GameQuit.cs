@@ -10,7 +10,7 @@ public class GameQuit : MonoBehaviour {
     /// <summary>
     /// Counts Escape presses within one fade of the tip; it resets to 0 when the fade ends.
     /// </summary>
-    int clickTime = 0;
+    int clickCount = 0;
 
     float timer = 0;
     public float timeDelay = 1;
@@ -32,14 +32,14 @@ public class GameQuit : MonoBehaviour {
 
         color.a = 0;
         imageTip.color = color;
-        clickTime = 0;
+        clickCount = 0;
         timer = 0;
     }
 
     void FocusOnEscape()
     {
         // The first press shows the tip; a second press before it fades out quits.
-        if (clickTime < 2)
+        if (clickCount < 2)
         {
             StartCoroutine(StartTimer());
         }
@@ -54,7 +54,7 @@ public class GameQuit : MonoBehaviour {
     void Update () {
 		if(Input.GetKeyDown(KeyCode.Escape))
         {
-            clickTime ++;
+            clickCount ++;
             FocusOnEscape();
         }
 	}

@@ -50,7 +50,7 @@ public class XTS_ClothPanelCtl : MonoBehaviour
         this.PlayAudioTip();
     }
 
-    private void BoyPaneBack()
+    private void BoyPanelBack()
     {
         panelClothesBoy.GetComponent<Animator>().SetTrigger("Trigger_Back");
         this.PopB = false;
@@ -106,14 +106,14 @@ public class XTS_ClothPanelCtl : MonoBehaviour
                         }
                         else
                         {
-                            this.BoyPaneBack();
+                            this.BoyPanelBack();
                         }
                     }
                     else if (ray.collider.gameObject.name == Girl.name)
                     {
                         if (PopB)
                         {
-                            this.BoyPaneBack();
+                            this.BoyPanelBack();
                         }
                         else if (!PopG)
                         {
@@ -131,7 +131,7 @@ public class XTS_ClothPanelCtl : MonoBehaviour
                     // praise clip.
                     if (PopB)
                     {
-                        this.BoyPaneBack();
+                        this.BoyPanelBack();
                     }
                     if (PopG)
                     {

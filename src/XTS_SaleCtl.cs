@@ -101,19 +101,19 @@ public class XTS_SaleCtl : MonoBehaviour
         AudioPlayer.GetInstance().PlayAudio(this, audioSale);
 
         // Value worked out before scroll is zeroed: 4 scrolls at 5 each give 20.
-        int disp = XTS_UserData.GetInstance().data.items.scroll * costPerScroll;
+        int income = XTS_UserData.GetInstance().data.items.scroll * costPerScroll;
 
         scroll.GetComponent<XTS_ScrollTextCtl>().Dec(XTS_UserData.GetInstance().data.items.scroll);
-        saleMoney.GetComponent<XTS_SaleMoneyCtl>().Dec(disp);
+        saleMoney.GetComponent<XTS_SaleMoneyCtl>().Dec(income);
 
         // Stored data updates at once; the counters below only animate.
         XTS_UserData.GetInstance().data.items.scroll = 0;
-        XTS_UserData.GetInstance().data.items.money += disp;
+        XTS_UserData.GetInstance().data.items.money += income;
         XTS_UserData.GetInstance().SaveData();
 
         StartCoroutine(ParticleMove());
         // Merchant thanks and the panel closes only once the coin counter has finished.
-        yield return money.GetComponent<XTS_MoneyTextCtl>()._Add(disp);
+        yield return money.GetComponent<XTS_MoneyTextCtl>()._Add(income);
         merChantCtl.DealDone();
         Close();
     }

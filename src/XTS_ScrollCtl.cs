@@ -108,21 +108,21 @@ public class XTS_ScrollCtl :MonoBehaviour
         }
     }
 
-    private IEnumerator _Rotate(float angel)
+    private IEnumerator _Rotate(float targetAngle)
     {
         float timer = 0.0f;
-        float orgAngel = this.dragonbone.transform.eulerAngles.z;
+        float orgAngle = this.dragonbone.transform.eulerAngles.z;
         Vector3 eulerAngles = Vector3.zero;
         // Unity returns eulerAngles.z in the 0 to 360 range, so the loop runs on the timer, not on
         // the angle read back, and then sets the goal.
         while (timer / this.time < 1f)
         {
-            eulerAngles.z = Mathf.Lerp(orgAngel, angel, timer/this.time);
+            eulerAngles.z = Mathf.Lerp(orgAngle, targetAngle, timer/this.time);
             this.dragonbone.transform.eulerAngles = eulerAngles;
             timer += Time.deltaTime;
             yield return null;
         }
-        eulerAngles.z = angel;
+        eulerAngles.z = targetAngle;
         this.dragonbone.transform.eulerAngles = eulerAngles;
     }
 

@@ -15,9 +15,9 @@ public class XTS_ScrollGroup : MonoBehaviour
 
     public GameObject[] scrolls;
     /// <summary>
-    /// Static, so the page survives reloading the scene; p counts scrolls already placed.
+    /// Static, so the page survives reloading the scene; it counts the scrolls already placed.
     /// </summary>
-    private static int p = 0;
+    private static int placedCount = 0;
 
     private bool isMoving;
     public float time = 0.5f;
@@ -30,9 +30,10 @@ public class XTS_ScrollGroup : MonoBehaviour
 
     private void Start()
     {
-        // Rewinds p to the start of the last shown page so Start's SlideNext reopens it; with 3
-        // slots, p 7 becomes 6 and p 3 becomes 0. The 3 assumes three positions.
-        p = (p - 1) / 3 * 3 < 3 ? 0 : (p - 1) / 3 * 3;
+        // Rewinds placedCount to the start of the last shown page so Start's SlideNext reopens it;
+        // with 3 slots, placedCount 7 becomes 6 and placedCount 3 becomes 0. The 3 assumes three
+        // positions.
+        placedCount = (placedCount - 1) / 3 * 3 < 3 ? 0 : (placedCount - 1) / 3 * 3;
         exists = new GameObject[positions.Length];
         StartCoroutine(SlideNext());
         StartCoroutine(Drag());
@@ -52,8 +53,9 @@ public class XTS_ScrollGroup : MonoBehaviour
 
     private void ToggleChange()
     {
-        // After a slide p is one past the last shown scroll, so p 7 with 3 slots gives page 2.
-        int currentIndex = Mathf.FloorToInt((p - 1) / positions.Length);
+        // After a slide placedCount is one past the last shown scroll, so placedCount 7 with 3
+        // slots gives page 2.
+        int currentIndex = Mathf.FloorToInt((placedCount - 1) / positions.Length);
         for (int i = 0; i < Toggles.Count; i++)
         {
             Toggles[i].GetComponent<Toggle>().isOn = false;
@@ -63,7 +65,7 @@ public class XTS_ScrollGroup : MonoBehaviour
 
     public IEnumerator SlideNext()
     {
-        if (p == scrolls.Length)
+        if (placedCount == scrolls.Length)
         {
             yield break;
         }
@@ -87,17 +89,17 @@ public class XTS_ScrollGroup : MonoBehaviour
 
         for (int i = 0; i < positions.Length; i++)
         {
-            if (p >= scrolls.Length)
+            if (placedCount >= scrolls.Length)
             {
                 break;
             }
-            GameObject gameObj = Instantiate(scrolls[p], transform);
+            GameObject gameObj = Instantiate(scrolls[placedCount], transform);
             gameObj.transform.position = rightStartPos;
             exists[i] = gameObj;
             yield return ScrollMove(gameObj, rightStartPos, positions[i], time);
-            // p advances only once each scroll has arrived, keeping it equal to the scrolls
-            // placed.
-            p++;
+            // placedCount advances only once each scroll has arrived, keeping it equal to the
+            // scrolls placed.
+            placedCount++;
         }
         ToggleChange();
         isMoving = false;
@@ -106,7 +108,7 @@ public class XTS_ScrollGroup : MonoBehaviour
     public IEnumerator SlidePreview()
     {
         // On the first page there is nothing before it.
-        if (p <= positions.Length)
+        if (placedCount <= positions.Length)
         {
             yield break;
         }
@@ -125,23 +127,24 @@ public class XTS_ScrollGroup : MonoBehaviour
             GameObject gameObj = exists[i];
             yield return ScrollMove(gameObj, positions[i], rightStartPos, time);
             Destroy(gameObj);
-            // p drops once per removed scroll, landing on the index of the first of them.
-            p--;
+            // placedCount drops once per removed scroll, landing on the index of the first of them.
+            placedCount--;
         }
 
-        // tp walks back from there so the earlier page refills right to left without moving p.
-        var tp = p;
+        // refillCount walks back from there so the earlier page refills right to left without
+        // moving placedCount.
+        var refillCount = placedCount;
         for (int i = positions.Length - 1; i > -1; i--)
         {
-            if (tp - 1 <= -1)
+            if (refillCount - 1 <= -1)
             {
                 break;
             }
-            GameObject gameObj = Instantiate(scrolls[tp - 1], transform);
+            GameObject gameObj = Instantiate(scrolls[refillCount - 1], transform);
             gameObj.transform.position = leftStartPos;
             exists[i] = gameObj;
             yield return ScrollMove(gameObj, leftStartPos, positions[i], time);
-            tp--;
+            refillCount--;
         }
         ToggleChange();
         isMoving = false;

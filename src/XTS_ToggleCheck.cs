@@ -24,7 +24,7 @@ public class XTS_ToggleCheck : MonoBehaviour
 
     public float determinRange = 1.5f;
 
-    private void isOn(int index)
+    private void SetOn(int index)
     {
         for (int i = 0; i < Checks.Length; i++)
         {
@@ -62,7 +62,7 @@ public class XTS_ToggleCheck : MonoBehaviour
         {
             yield return null;
         }
-        isOn(index);
+        SetOn(index);
         timer = 0;
         while ((Vector2)pen.transform.position != orgPenPos)
         {

@@ -22,7 +22,7 @@ public abstract class GameTest
         Engine.output = output;
         // A new run of the program starts with no saved data read and the poem list on its first page.
         ForgetSavedData();
-        typeof(XTS_ScrollGroup).GetField("p", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+        typeof(XTS_ScrollGroup).GetField("placedCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         Host.Boot();
     }
 
