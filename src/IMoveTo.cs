@@ -62,7 +62,10 @@ public class IMoveTo : MonoBehaviour {
             // With time 0.5 and timer 0.25 the object is halfway between start and target.
             Vector3 newPosition = Vector2.Lerp(oldPosition, targetPosition, timer / time);
             newPosition.z = oldPosZ;
-            newPosition = (mode == Mode.World) ? this.transform.position = newPosition : this.transform.localPosition = newPosition;
+            if (mode == Mode.World)
+                this.transform.position = newPosition;
+            else
+                this.transform.localPosition = newPosition;
 
             timer += Time.deltaTime;
             yield return null;

@@ -29,7 +29,7 @@ public class UserDefault
         if (!File.Exists(xmlPath))
         {
             // 文件不存在， 创建文件
-            XElement newRoot = new XElement(new XElement("userDefaultRoot"));
+            XElement newRoot = new XElement("userDefaultRoot");
             XmlWriterSettings setting = new XmlWriterSettings();
             setting.Encoding = new UTF8Encoding(false);
             setting.Indent = true;
