@@ -11,8 +11,8 @@ public class Extend_AppsConfig
     /// </summary>
     static XmlDocument appsConfig = null;
     static string xmlDownLoadUrl = string.Empty;
-    static string xmlPrefabPath = Application.streamingAssetsPath + "/Extend/Config/ExtendConfig.xml";
-    public static string iconPrefabPath = Application.streamingAssetsPath + "/Extend/Icon";
+    static string xmlPath = Application.streamingAssetsPath + "/Extend/Config/ExtendConfig.xml";
+    public static string iconPath = Application.streamingAssetsPath + "/Extend/Icon";
 
     public static IEnumerator GetAppsConfig()
     {
@@ -20,10 +20,10 @@ public class Extend_AppsConfig
         if (appsConfig != null) yield break;
 
         Debug.Log("---------GetAppsConfig2---------");
-        Debug.Log("xmlPath:" + xmlPrefabPath);
+        Debug.Log("xmlPath:" + xmlPath);
         // The bundled config under StreamingAssets is read through UnityWebRequest, since on
         // Android it sits inside the package.
-        UnityWebRequest request = UnityWebRequest.Get(xmlPrefabPath);
+        UnityWebRequest request = UnityWebRequest.Get(xmlPath);
         yield return request.Send();
         if(request.isNetworkError){
             Debug.Log("---------GetAppsConfig2 Error---------");

@@ -70,8 +70,8 @@ public class Extend_ScrollViewAppsItem : MonoBehaviour {
         string iconName = app.icon.Substring(app.icon.LastIndexOf('/') + 1);
 
         // Only the file name after the last '/' of app.icon is used, so the icon is read from
-        // iconPrefabPath and not from the full source path.
-        UnityWebRequest request = UnityWebRequestTexture.GetTexture(Extend_AppsConfig.iconPrefabPath + "/" + iconName);
+        // iconPath and not from the full source path.
+        UnityWebRequest request = UnityWebRequestTexture.GetTexture(Extend_AppsConfig.iconPath + "/" + iconName);
 
         Debug.Log("-----------" + request.url + "------------");
 
