@@ -72,9 +72,8 @@ public class Extend_App
         try
         {
             var activity = GetCurrentActivity();
-            var intent = new AndroidJavaObject("android.content.Intent");
             var packageManager = GetPackageManager();
-            intent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", packageName);
+            var intent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", packageName);
             activity.Call("startActivity", intent);
         }
         catch (Exception ex)
