@@ -91,7 +91,7 @@ public class XTS_ItemCtl : MonoBehaviour
                 case Location.head:
                     // The shift on int keeps only the low 5 bits of index, so 32 wraps round to
                     // bit 0 and aliases it.
-                    if ((XTS_UserData.GetInstance().data.clothDataBoy.lockHead & (flag << index)) == (1 << index))
+                    if ((XTS_UserData.GetInstance().data.clothDataBoy.lockHead & (flag << index)) == (flag << index))
                     {
                         iconLock.SetActive(false);
                         isLock = false;
@@ -104,7 +104,7 @@ public class XTS_ItemCtl : MonoBehaviour
                     break;
                 
                 case Location.cloth:
-                    if ((XTS_UserData.GetInstance().data.clothDataBoy.lockCloth & (flag << index)) == (1 << index))
+                    if ((XTS_UserData.GetInstance().data.clothDataBoy.lockCloth & (flag << index)) == (flag << index))
                     {
                         iconLock.SetActive(false);
                         isLock = false;
@@ -117,7 +117,7 @@ public class XTS_ItemCtl : MonoBehaviour
                     break;
 
                 case Location.ornament:
-                    if ((XTS_UserData.GetInstance().data.clothDataBoy.lockOrnament & (flag << index)) == (1 << index))
+                    if ((XTS_UserData.GetInstance().data.clothDataBoy.lockOrnament & (flag << index)) == (flag << index))
                     {
                         iconLock.SetActive(false);
                         isLock = false;
@@ -130,7 +130,7 @@ public class XTS_ItemCtl : MonoBehaviour
                     break;
 
                 case Location.pant:
-                    if ((XTS_UserData.GetInstance().data.clothDataBoy.lockPant & (flag << index)) == (1 << index))
+                    if ((XTS_UserData.GetInstance().data.clothDataBoy.lockPant & (flag << index)) == (flag << index))
                     {
                         iconLock.SetActive(false);
                         isLock = false;
@@ -143,7 +143,7 @@ public class XTS_ItemCtl : MonoBehaviour
                     break;
 
                 case Location.shoes:
-                    if ((XTS_UserData.GetInstance().data.clothDataBoy.lockShoes & (flag << index)) == (1 << index))
+                    if ((XTS_UserData.GetInstance().data.clothDataBoy.lockShoes & (flag << index)) == (flag << index))
                     {
                         iconLock.SetActive(false);
                         isLock = false;
@@ -162,7 +162,7 @@ public class XTS_ItemCtl : MonoBehaviour
             switch(location)
             {
                 case Location.head:
-                    if ((XTS_UserData.GetInstance().data.clothDataGirl.lockHead & (flag << index)) == (1 << index))
+                    if ((XTS_UserData.GetInstance().data.clothDataGirl.lockHead & (flag << index)) == (flag << index))
                     {
                         iconLock.SetActive(false);
                         isLock = false;
@@ -175,7 +175,7 @@ public class XTS_ItemCtl : MonoBehaviour
                     break;
                 
                 case Location.cloth:
-                    if ((XTS_UserData.GetInstance().data.clothDataGirl.lockCloth & (flag << index)) == (1 << index))
+                    if ((XTS_UserData.GetInstance().data.clothDataGirl.lockCloth & (flag << index)) == (flag << index))
                     {
                         iconLock.SetActive(false);
                         isLock = false;
@@ -188,7 +188,7 @@ public class XTS_ItemCtl : MonoBehaviour
                     break;
 
                 case Location.ornament:
-                    if ((XTS_UserData.GetInstance().data.clothDataGirl.lockOrnament & (flag << index)) == (1 << index))
+                    if ((XTS_UserData.GetInstance().data.clothDataGirl.lockOrnament & (flag << index)) == (flag << index))
                     {
                         iconLock.SetActive(false);
                         isLock = false;
@@ -201,7 +201,7 @@ public class XTS_ItemCtl : MonoBehaviour
                     break;
 
                 case Location.pant:
-                    if ((XTS_UserData.GetInstance().data.clothDataGirl.lockPant & (flag << index)) == (1 << index))
+                    if ((XTS_UserData.GetInstance().data.clothDataGirl.lockPant & (flag << index)) == (flag << index))
                     {
                         iconLock.SetActive(false);
                         isLock = false;
@@ -214,7 +214,7 @@ public class XTS_ItemCtl : MonoBehaviour
                     break;
 
                 case Location.shoes:
-                    if ((XTS_UserData.GetInstance().data.clothDataGirl.lockShoes & (flag << index)) == (1 << index))
+                    if ((XTS_UserData.GetInstance().data.clothDataGirl.lockShoes & (flag << index)) == (flag << index))
                     {
                         iconLock.SetActive(false);
                         isLock = false;
