@@ -46,7 +46,7 @@ public class XTS_Interact_DB : MonoBehaviour {
             // delay has passed.
             if (timer > timeDelay && !dragonbone.animation.isPlaying)
             {
-                if (!dragonbone.animation.isPlaying && normalAnims.Length > 0)
+                if (normalAnims.Length > 0)
                 {
                     dragonbone.animation.Play(normalAnims[UnityEngine.Random.Range(0, normalAnims.Length)], 1);
                     timeDelay = UnityEngine.Random.Range(minTimeDelay, maxTimeDelay);
